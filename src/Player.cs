@@ -451,7 +451,7 @@ public class Player : MonoBehaviour
                 }
                 chargeShotTimer = 0;
             }
-            else if (!pressShoot && chargeShotTimer >= chargeShotTimerCap)
+            else if (!pressShoot && chargeShotTimer != 0 && chargeShotTimer >= chargeShotTimerCap)
             {
                 GameObject superShot = chargeShot;
                 superShot.GetComponent<Shot>().super = false;
@@ -540,10 +540,11 @@ public class Player : MonoBehaviour
         }
 
         else if(chargeShotTimer >= chargeShotTimerCap){
-            // Once full, the timer is held at the cap and the colour oscillates; each time g
-            // leaves [-0.2, 1] the rate reverses and doubles, up to a magnitude of 0.08, then just
-            // reverses.
-            chargeShotTimer = chargeShotTimerCap;
+            // Once full, the timer is held at the cap (a cap below 19 lets it count on through the
+            // super window) and the colour oscillates; each time g leaves [-0.2, 1] the rate
+            // reverses and doubles, up to a magnitude of 0.08, then just reverses.
+            if (chargeShotTimerCap >= 19)
+                chargeShotTimer = chargeShotTimerCap;
             if (g >= 1 || g <= -.2f){
                 if (colorSwitchRate >= .08f || colorSwitchRate <= -.08f){
                     colorSwitchRate = colorSwitchRate * -1;

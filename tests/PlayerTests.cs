@@ -81,6 +81,21 @@ public class PlayerTests : LevelTest
     }
 
     [Fact]
+    public void FastChargeKeepsTheSuperWindowAndFiresOnlyOnRelease()
+    {
+        for (int i = 0; i < 2; i++) Level.Touch(level.player, Object.Instantiate(level["PickupFastCharge"]));
+        Assert.True(Fire(20, "ChargeShot").GetComponent<Shot>().super);
+
+        for (int i = 0; i < 4; i++) Level.Touch(level.player, Object.Instantiate(level["PickupFastCharge"]));
+        Assert.Equal(0, player.chargeShotTimerCap);
+        var shots = GameObject.FindGameObjectsWithTag("ChargeShot").Length;
+        Engine.Step(5);
+        Assert.Equal(shots, GameObject.FindGameObjectsWithTag("ChargeShot").Length);
+        Assert.False(Fire(2, "ChargeShot").GetComponent<Shot>().super);
+        Assert.Equal(shots + 1, GameObject.FindGameObjectsWithTag("ChargeShot").Length);
+    }
+
+    [Fact]
     public void EnemyContactHurtsBlinksAndKnocksBackOncePerIFrames()
     {
         Touch("Player", "Ground");
