@@ -44,7 +44,7 @@ public class DialogueManager : MonoBehaviour
     } 
 
     void OnTriggerEnter2D(Collider2D other){
-        if(other.gameObject.tag == "Player" && other.gameObject.layer == 12){
+        if(other.gameObject.tag == "Player" && other.gameObject.layer == 12 && !awake){
             awake = true;
             // dialogueScreens must hold at least one screen, or this index throws.
             currentScreen = dialogueScreens[screenIndex];

@@ -10,6 +10,9 @@ public class WorldTests : LevelTest
         Touch("Player", "DialogueZone");
         Assert.False(player.moveAble || player.shootAble);
         Assert.NotNull(GameObject.Find("DialogueZoneScreen1(Clone)"));
+        Touch("Player", "DialogueZone", "Exit");
+        Touch("Player", "DialogueZone");
+        Assert.Single(GameObject.FindGameObjectsWithTag("Dialogue"));
         Input.Press(KeyCode.D);
         Engine.Step(5);
         Assert.Equal(0, level.player.transform.position.x);
