@@ -236,14 +236,13 @@ public class Boss : MonoBehaviour
     }
     //Spawns Mob Boss Projectile
     private void spawnProjectile(float x, float y, float s){
-        // This assigns a reference, so the parameters and tag below are written onto the same
-        // object that Instantiate then copies from.
-        GameObject shotObject = shot;
+        // The parameters and tag are written onto the shot prefab itself, which Instantiate then
+        // copies from.
         pDirection = new Vector2(x, y);
         pSpeed = s;
-        shotObject.GetComponent<EnemyShot>().setParameters(pDirection, pSpeed, pDespawnTimer);
-        shotObject.tag = "BossShot";
-        Instantiate(shotObject, transform.position, Quaternion.identity);
+        shot.GetComponent<EnemyShot>().setParameters(pDirection, pSpeed, pDespawnTimer);
+        shot.tag = "BossShot";
+        Instantiate(shot, transform.position, Quaternion.identity);
     }
     //Resets Boss Position
     private void resetPosition(){

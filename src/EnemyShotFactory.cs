@@ -26,11 +26,10 @@ public class EnemyShotFactory : MonoBehaviour
     }
 
     private void createEnemyShot(){
-        // The parameters and tag are written onto this object before Instantiate, so the new shot
-        // copies them.
-        GameObject shotObject = shot;
-        shotObject.GetComponent<EnemyShot>().setParameters(pDirection, pSpeed, pDespawnTimer);
-        shotObject.tag = "EnemyShot";
-        Instantiate(shotObject, transform.position, Quaternion.identity);
+        // The parameters and tag are written onto the shot prefab before Instantiate, so the new
+        // shot copies them.
+        shot.GetComponent<EnemyShot>().setParameters(pDirection, pSpeed, pDespawnTimer);
+        shot.tag = "EnemyShot";
+        Instantiate(shot, transform.position, Quaternion.identity);
     }
 }

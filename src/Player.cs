@@ -437,12 +437,11 @@ public class Player : MonoBehaviour
                 chargeShotTimer += 1;
             }
             else if (!pressShoot && chargeShotTimer >= 19 && chargeShotTimer <= 22){
-                // This is the prefab reference, not a copy, so setting super changes the prefab
-                // itself; it is set before Instantiate so the clone copies the value.
-                GameObject superShot = chargeShot;
-                superShot.GetComponent<Shot>().super = true;
-                Instantiate(superShot, transform.position, Quaternion.identity);
-                superShot.GetComponent<Shot>().super = true;
+                // Setting super changes the chargeShot prefab itself; it is set before Instantiate
+                // so the clone copies the value.
+                chargeShot.GetComponent<Shot>().super = true;
+                Instantiate(chargeShot, transform.position, Quaternion.identity);
+                chargeShot.GetComponent<Shot>().super = true;
                 if (rb.velocity.x >= 0){
                     rb.velocity = new Vector2(-2, 2) * knockback / 3;
                 }
@@ -453,10 +452,9 @@ public class Player : MonoBehaviour
             }
             else if (!pressShoot && chargeShotTimer != 0 && chargeShotTimer >= chargeShotTimerCap)
             {
-                GameObject superShot = chargeShot;
-                superShot.GetComponent<Shot>().super = false;
-                Instantiate(superShot, transform.position, Quaternion.identity);
-                superShot.GetComponent<Shot>().super = false;
+                chargeShot.GetComponent<Shot>().super = false;
+                Instantiate(chargeShot, transform.position, Quaternion.identity);
+                chargeShot.GetComponent<Shot>().super = false;
                 chargeShotTimer = 0;
             }
             else
