@@ -136,7 +136,7 @@ public class Player : MonoBehaviour
         // triggers in the same step do no further damage.
         if (other.gameObject.tag == "Enemy" && iFrames == 0)
         {
-            iFrames = iFramesAmount;;
+            iFrames = iFramesAmount;
             // Layer 15 enemies knock back without dealing damage.
             if (other.gameObject.layer != 15){
                 hp -= enemyDamage;
